@@ -9,9 +9,11 @@ public class ButtonClickEffectMenu : MonoBehaviour {
 
 	private float speed;
 	private float start_x;
+	private Vector3 start_scale;
 	
 	private void Start () {
 		start_x = transform.localScale.x;
+		start_scale = transform.localScale;
 		transform.localScale = new Vector3(transform.localScale.x*0.85f,transform.localScale.y*0.85f,transform.localScale.z*0.85f);
 		speed = 2;	
 	}
@@ -19,11 +21,11 @@ public class ButtonClickEffectMenu : MonoBehaviour {
 	private void  Update () {
 		float localScale_x = transform.localScale.x;
 		timer += Time.deltaTime;
-		// All three axes take the x scale, so from 1 shrunk to 0.85 at 2 per second it takes about
-		// 0.075 s to return.
-		transform.localScale = new Vector3(localScale_x+(Time.deltaTime*speed),localScale_x+(Time.deltaTime*speed),localScale_x+(Time.deltaTime*speed));
+		// All three axes follow the x scale in their start proportions, so from 1 shrunk to 0.85 at
+		// 2 per second it takes about 0.075 s to return.
+		transform.localScale = start_scale*((localScale_x+(Time.deltaTime*speed))/start_x);
 		if(transform.localScale.x > start_x){
-			transform.localScale = new Vector3(start_x,start_x,start_x);
+			transform.localScale = start_scale;
 			// A button tag calls MainMenu.ButtonAction with this object, and button_item sends
 			// ItemAction to this object's own scripts; removing the component lets a later click
 			// add a fresh one.

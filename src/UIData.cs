@@ -160,7 +160,7 @@ public class UIData : MonoBehaviour
     public bool Probability(int id)
     {
         int jl = UnityEngine.Random.Range(1, 100 + 1);
-        if (jl < id)
+        if (jl <= id)
         {
             return true;
         }

@@ -33,6 +33,7 @@ public class MenuTests : HostTest
     public void TapPlaysTheClickAndOnePressAnimationBeforeTheAction()
     {
         var button = GameObject.Find("b_shop").transform;
+        button.localScale = new Vector3(1, 2, 1);
         var point = Camera.main.WorldToScreenPoint(button.position);
         Engine.Tap(point);
         Engine.Frame();
@@ -41,6 +42,7 @@ public class MenuTests : HostTest
         Engine.Tap(point);
         Program.Run(0.5f);
         Assert.Equal(1, button.localScale.x);
+        Assert.Equal(2, button.localScale.y);
         Assert.Equal(-300, MenuX);
         Assert.Equal(2, Logged("sound: click"));
         Assert.Equal(1, Logged("android: showAdInGame"));

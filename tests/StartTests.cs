@@ -62,7 +62,7 @@ public class StartTests : HostTest
         Assert.Equal("550", Text("t_gold"));
         Assert.True(UIData.isNewDay());
         Assert.False(UIData.isNewDay());
-        Assert.True(ui.Probability(101));
-        Assert.False(ui.Probability(1));
+        Assert.True(ui.Probability(100));
+        Assert.False(ui.Probability(0));
     }
 }
