@@ -134,10 +134,10 @@ public class UIData : MonoBehaviour
     //判断是否是新的一天
     public static bool isNewDay()
     {
-        if (!PlayerPrefs.GetString("AllDay").Contains((System.DateTime.Now.ToLongDateString()).ToString()))
+        if (!PlayerPrefs.GetString("AllDay").Contains(System.DateTime.Now.ToLongDateString()))
         {
             string curlog_sDate = PlayerPrefs.GetString("AllDay");
-            PlayerPrefs.SetString("AllDay", curlog_sDate + '/' + (System.DateTime.Now.ToLongDateString()).ToString());
+            PlayerPrefs.SetString("AllDay", curlog_sDate + '/' + System.DateTime.Now.ToLongDateString());
             return true;
         }
         else
@@ -170,7 +170,6 @@ public class UIData : MonoBehaviour
     }
     public void buysuccess(string pid) {
         
-        GameObject menuobj = GameObject.Find("Menu");
         if (pid == "removeads") {
             
             PlayerPrefs.SetInt("showads", 1);
